@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace DotWrapper
+namespace ZenveNo
 {
     /// <summary>
     /// Placeholder download error step with no content or behaviour.

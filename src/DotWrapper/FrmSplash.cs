@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace DotWrapper
+namespace ZenveNo
 {
     /// <summary>
     /// Placeholder splash step with no content or behaviour of its own.

@@ -11,6 +11,7 @@ using ZenveNo.Professional.RemoteConfig;
 using DotWrapper.Utils;
 using ZenveNo.Installation.Configuration;
 using ZenveNo.Installation.WinForm;
+using ZenveNo.Installation.Events;
 using AnalyticsReporting;
 using BackgroundWork;
 using InstallState;

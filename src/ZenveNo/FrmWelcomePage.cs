@@ -42,7 +42,7 @@ namespace ZenveNo
             Color selectedColor = ConfigParser.GetConfig().GetColorValue(ResourceStrings.StringDecoder.Decode(764));
             Color unselectedColor = ConfigParser.GetConfig().GetColorValue(ResourceStrings.StringDecoder.Decode(834));
             // Four pages, with the first (index 0) shown as the current one.
-            pageIndicator.SetCount(4, 0, selectedColor, unselectedColor);
+            pageIndicator.SetCount(4, 0, unselectedColor, selectedColor);
             btnNext.Click += new EventHandler(NextPage);
             // Set after InitializeComponent so the alignment applies to the text already loaded.
             txtFooterRight.SelectionAlignment = HorizontalAlignment.Right;

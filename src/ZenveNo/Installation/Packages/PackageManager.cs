@@ -317,6 +317,13 @@ namespace ZenveNo.Installation.Packages
                                               : " " + additionalParams;
 
                         pair.Value.SetRunInfo(prod);
+                        // A retried package was counted complete: uncount it so that it is
+                        // counted again when its new run ends.
+                        if (pair.Value.CompletionCounted)
+                        {
+                            CompleteCounter--;
+                            pair.Value.CompletionCounted = pair.Value.ProgressCounted = false;
+                        }
                         val += (pair.Value.Activate() ? 1 : 0);
                     }
                 }
