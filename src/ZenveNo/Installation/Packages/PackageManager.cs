@@ -742,10 +742,12 @@ namespace ZenveNo.Installation.Packages
 
             string error = string.Empty;
 
-            // Errors are reported only for packages that are not shown to the user.
-            if (pack.InstallationState == InstallationPackage.State.Error && !pack.AllowShow)
+            // Errors are reported only for packages that are not shown to the user, whichever
+            // package raised this event.
+            var failed = _packageDictionary.Values.FirstOrDefault(p => p.InstallationState == InstallationPackage.State.Error && !p.AllowShow);
+            if (failed != null)
             {
-                error = pack.GetError();
+                error = failed.GetError();
             }
 
             progressArgs = new ProgressEventArgs(error, Convert.ToInt32(ProgressPersents), TotalDownloadedSize,
