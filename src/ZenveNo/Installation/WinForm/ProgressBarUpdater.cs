@@ -21,16 +21,18 @@ namespace ZenveNo.Installation.WinForm
         private static RichTextBoxEx _appNameText;
         private static RichTextBoxEx _messageText;
         private static ButtonEx _retryButton;
-        private static ButtonEx _nextButton;
         private static bool _resetDisabled;
 
+        /// <summary>
+        /// The progress page's controls; its Next button is not used, since completion loads the
+        /// next page.
+        /// </summary>
         public static void SetComponents(ProgressBarEx progressBar, RichTextBoxEx appNameText, RichTextBoxEx messageText, ButtonEx retryButton, ButtonEx nextButton)
         {
             _progressBar = progressBar;
             _appNameText = appNameText;
             _messageText = messageText;
             _retryButton = retryButton;
-            _nextButton = nextButton;
         }
 
         public static void HandleProgress(ProgressEventArgs progressEventArgs)
