@@ -60,6 +60,12 @@ namespace ZenveNo
         /// </summary>
         public void AttachLayoutManager(ProductLayoutManager layoutManager)
         {
+            // The binder keeps the last offers page it built; once that page is gone it shows
+            // no layouts.
+            if (IsDisposed)
+            {
+                return;
+            }
             ApplyProductLayout(layoutManager);
         }
 

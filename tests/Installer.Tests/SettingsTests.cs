@@ -27,8 +27,8 @@ namespace Installer.Tests
         [Fact]
         public void Variables_ResolveTimestampAndStoredValue()
         {
-            Fx.NewRun();
             long before = DateTimeUtils.UnixTimeMSNow;
+            Fx.NewRun();
             Config.SetConfigValue("Stamp", "t={Const.1}");
             long stamp = long.Parse(Config.GetStringValue("Stamp", "").Substring(2));
             Assert.InRange(stamp, before, DateTimeUtils.UnixTimeMSNow);
