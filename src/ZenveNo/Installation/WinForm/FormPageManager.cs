@@ -84,7 +84,7 @@ namespace ZenveNo.Installation.WinForm
                     int separator = line.IndexOf('=');
                     if (separator > 0)
                     {
-                        texts[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim().Replace("\\n", "\n");
+                        texts[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim();
                     }
                 }
             }
