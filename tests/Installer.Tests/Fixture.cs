@@ -21,6 +21,7 @@ using ZenveNo.Installation.Events;
 using ZenveNo.Installation.Packages;
 using ZenveNo.Installation.WinForm;
 using ZenveNo.Professional;
+using ZenveNo.Professional.Analytics;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -61,6 +62,8 @@ namespace Installer.Tests
             Routes["/dynamic.xml"] = r => (200, Bytes("<Config><Settings><Setting Name='DynamicConfigLoaded' Value='true'/></Settings></Config>"));
             Directory.CreateDirectory(Root);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(Root, true); } catch (Exception) { } };
+            // Reports still in flight when the test domain unloads would hang the unload: wait for them as the program does before it exits.
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => AnalyticsManager.GetManager().FinalizeReports();
 
             ResourcesUtils.libraryAssembly = App;
             ZenveNoManager.GetManager().InitInstaller(Args(), App);
