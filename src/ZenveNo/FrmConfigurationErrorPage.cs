@@ -28,7 +28,7 @@ namespace ZenveNo
         private PictureBoxEx PicBoxIconError;
         private PictureBoxEx PicBoxLogo;
         /// <summary>
-        /// Sits last in the Controls order, so it is added after the background picture box.
+        /// Added before the background picture box, so it lies above it.
         /// </summary>
         private SimplePageIndicator objSimplePageIndiator;
 
@@ -272,8 +272,8 @@ namespace ZenveNo
             this.Controls.Add(this.PicBoxIconError);
             this.Controls.Add(this.BtnQuit);
             this.Controls.Add(this.LblDescription);
-            this.Controls.Add(this.PicBoxBackground);
             this.Controls.Add(this.objSimplePageIndiator);
+            this.Controls.Add(this.PicBoxBackground);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FrmConfigurationErrorPage";
             this.Text = "Setup";

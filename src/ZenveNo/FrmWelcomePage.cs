@@ -68,9 +68,11 @@ namespace ZenveNo
         private void FitTextBoxToText(object sender, EventArgs e)
         {
             RichTextBox textBox = sender as RichTextBox;
-            // The Graphics object is never disposed here.
-            SizeF textSize = Graphics.FromHwnd(textBox.Handle).MeasureString(textBox.Text, textBox.Font);
-            textBox.Size = textSize.ToSize();
+            using (Graphics graphics = Graphics.FromHwnd(textBox.Handle))
+            {
+                SizeF textSize = graphics.MeasureString(textBox.Text, textBox.Font);
+                textBox.Size = textSize.ToSize();
+            }
         }
 
         protected override void BackgroundMouseDown(object sender, MouseEventArgs e)

@@ -55,6 +55,8 @@ namespace Installer.Tests
             Assert.IsType<FrmConfigurationErrorPage>(Fx.Page);
             Assert.Equal(title, Fx.Find<RichTextBoxEx>(Fx.Page, "LblPage").Text);
             Assert.Equal(quit, Fx.Find<ButtonEx>(Fx.Page, "BtnQuit").Text);
+            var controls = Fx.Page.Controls;
+            Assert.True(controls.GetChildIndex(Fx.Find<SimplePageIndicator>(Fx.Page, "objSimplePageIndiator")) < controls.GetChildIndex(Fx.Find<PictureBoxEx>(Fx.Page, "PicBoxBackground")));
             Pages.SetUserSelectedLocale("en-US");
         }
 

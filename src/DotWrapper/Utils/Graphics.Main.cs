@@ -10,7 +10,7 @@ namespace DotWrapper.Utils
         /// <summary>
         /// Builds a rounded rectangle inset by 2.75 units on every side. Corners are radius-wide
         /// arcs. For example, radius 10 gives r2 = 5, and the top edge runs from X+7.75 to
-        /// Width-7.75.
+        /// X+Width-7.75.
         /// </summary>
         public static GraphicsPath GetRoundPath(RectangleF Rect, int radius)
         {
@@ -19,15 +19,13 @@ namespace DotWrapper.Utils
 
             GraphicsPath GraPath = new GraphicsPath();
             GraPath.AddArc(Rect.X + unit, Rect.Y + unit, radius, radius, 180, 90);
-            GraPath.AddLine(Rect.X + r2 + unit, Rect.Y + unit, Rect.Width - r2 - unit, Rect.Y + unit);
+            GraPath.AddLine(Rect.X + r2 + unit, Rect.Y + unit, Rect.X + Rect.Width - r2 - unit, Rect.Y + unit);
             GraPath.AddArc(Rect.X + Rect.Width - radius - unit, Rect.Y + unit, radius, radius, 270, 90);
-            // The right, bottom and left edges use Width and Height without adding X and Y, so
-            // they line up with the arcs only when Rect sits at the origin.
-            GraPath.AddLine(Rect.Width - unit, Rect.Y + r2, Rect.Width - unit, Rect.Height - r2 - unit);
+            GraPath.AddLine(Rect.X + Rect.Width - unit, Rect.Y + r2 + unit, Rect.X + Rect.Width - unit, Rect.Y + Rect.Height - r2 - unit);
             GraPath.AddArc(Rect.X + Rect.Width - radius - unit, Rect.Y + Rect.Height - radius - unit, radius, radius, 0, 90);
-            GraPath.AddLine(Rect.Width - r2 - unit, Rect.Height - unit, Rect.X + r2 - unit, Rect.Height - unit);
+            GraPath.AddLine(Rect.X + Rect.Width - r2 - unit, Rect.Y + Rect.Height - unit, Rect.X + r2 + unit, Rect.Y + Rect.Height - unit);
             GraPath.AddArc(Rect.X + unit, Rect.Y + Rect.Height - radius - unit, radius, radius, 90, 90);
-            GraPath.AddLine(Rect.X + unit, Rect.Height - r2 - unit, Rect.X + unit, Rect.Y + r2 + unit);
+            GraPath.AddLine(Rect.X + unit, Rect.Y + Rect.Height - r2 - unit, Rect.X + unit, Rect.Y + r2 + unit);
             GraPath.CloseFigure();
             return GraPath;
         }

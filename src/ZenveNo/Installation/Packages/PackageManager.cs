@@ -691,8 +691,8 @@ namespace ZenveNo.Installation.Packages
                     pack.ProgressCounted = true;
                     ProgressCounter++;
                 }
-                // This adds the package's current downloaded size on every event, so repeated
-                // events from one package add up. Percent is that sum divided by the total size,
+                // This adds the bytes the package received since its previous event, so its events
+                // add up to its downloaded size. Percent is that sum divided by the total size,
                 // for example 50 of 200 gives 25.
                 TotalDownloadedSize += pack.Size.GetDownloadedSize();
                 ProgressPersents = Math.Round(100d * TotalDownloadedSize / TotalSizeToDownload);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
@@ -37,16 +38,17 @@ namespace ZenveNo.Professional.Analytics
         }
 
         /// <summary>
-        /// Starts the POST in the background; does nothing when the client is disabled.
+        /// Starts the POST in the background; does nothing when the client is disabled or has no URL.
         /// </summary>
         public void ReportAnalytics()
         {
-            if (!_enabled)
+            Uri uri;
+            if (!_enabled || !Uri.TryCreate(_url, UriKind.Absolute, out uri))
             {
                 return;
             }
 
-            var request = WebRequest.Create(_url) as HttpWebRequest;
+            var request = WebRequest.Create(uri) as HttpWebRequest;
             if (request == null)
             {
                 return;

@@ -83,17 +83,22 @@ namespace ZenveNo.Professional.Analytics
 
         private static AnalyticsManager manager;
 
+        private static readonly object managerLock = new object();
+
         /// <summary>
-        /// Lazy singleton with no locking. Two threads making the first call at once can each build
-        /// a manager, and each would have its own session id and counter.
+        /// Lazy singleton, built under a lock so that threads making the first call at once share
+        /// one manager, with one session id and counter.
         /// </summary>
         public static AnalyticsManager GetManager()
         {
-            if (manager == null)
+            lock (managerLock)
             {
-                manager = new AnalyticsManager();
+                if (manager == null)
+                {
+                    manager = new AnalyticsManager();
+                }
+                return manager;
             }
-            return manager;
         }
 
         private AnalyticsManager()
@@ -149,55 +154,59 @@ namespace ZenveNo.Professional.Analytics
         /// </summary>
         public void AddDebugParams(Dictionary<string, string> dict)
         {
-            // check that the local debug variables are present in the dict first
-            if (debugDict == null)
+            // debugDict is shared by every caller, so it is filled and read under the manager's lock.
+            lock (baseParams)
             {
-                debugDict = new Dictionary<string, string>();
-                AddParam(debugDict, Parameter.Day, OSUtils.UserAccountAgeInDays().ToString());
-                if (HardwareUtils.Instance.LidPresent())
+                // check that the local debug variables are present in the dict first
+                if (debugDict == null)
                 {
-                    // Flags carry their own name as the value, because AddParam drops empty
-                    // values. An absent key means false. The 64-bit flag uses "no" instead so that
-                    // it is always present.
-                    AddParam(debugDict, Parameter.Laptop, Parameter.Laptop);
-                    if (HardwareUtils.Instance.OnBattery())
+                    debugDict = new Dictionary<string, string>();
+                    AddParam(debugDict, Parameter.Day, OSUtils.UserAccountAgeInDays().ToString());
+                    if (HardwareUtils.Instance.LidPresent())
                     {
-                        AddParam(debugDict, Parameter.Battery, Parameter.Battery);
+                        // Flags carry their own name as the value, because AddParam drops empty
+                        // values. An absent key means false. The 64-bit flag uses "no" instead so that
+                        // it is always present.
+                        AddParam(debugDict, Parameter.Laptop, Parameter.Laptop);
+                        if (HardwareUtils.Instance.OnBattery())
+                        {
+                            AddParam(debugDict, Parameter.Battery, Parameter.Battery);
+                        }
                     }
-                }
-                AddParam(debugDict, Parameter.IsOS64, OSUtils.Is64BitOperatingSystem() ? Parameter.IsOS64 : "no");
+                    AddParam(debugDict, Parameter.IsOS64, OSUtils.Is64BitOperatingSystem() ? Parameter.IsOS64 : "no");
 
-                // The first three letters of the parent process name decide the execution mode.
-                // Substring throws if the name is shorter than three characters. A missing parent
-                // gives null, which falls to the default mode 5.
-                string parent = ProcessUtils.Parent(Process.GetCurrentProcess())?.ProcessName.ToLower().Substring(0, 3);
-                int execMode;
-                switch (parent)
-                {
-                    case "exe":
-                        execMode = 1;
-                        break;
-                    case "ser":
-                        execMode = 2;
-                        break;
-                    case "tas":
-                        execMode = 3;
-                        break;
-                    case "win":
-                        execMode = 4;
-                        break;
-                    default:
-                        execMode = 5;
-                        break;
+                    // The first three letters of the parent process name decide the execution mode.
+                    // A shorter name is padded with spaces, and a missing parent gives null; both
+                    // fall to the default mode 5.
+                    string parent = ProcessUtils.Parent(Process.GetCurrentProcess())?.ProcessName.ToLower().PadRight(3).Substring(0, 3);
+                    int execMode;
+                    switch (parent)
+                    {
+                        case "exe":
+                            execMode = 1;
+                            break;
+                        case "ser":
+                            execMode = 2;
+                            break;
+                        case "tas":
+                            execMode = 3;
+                            break;
+                        case "win":
+                            execMode = 4;
+                            break;
+                        default:
+                            execMode = 5;
+                            break;
+                    }
+                    AddParam(debugDict, Parameter.ExecutionMode, execMode.ToString());
+                    AddParam(debugDict, Parameter.RamMb, HardwareUtils.Instance.TotalPhysicalRamInMB().ToString());
                 }
-                AddParam(debugDict, Parameter.ExecutionMode, execMode.ToString());
-                AddParam(debugDict, Parameter.RamMb, HardwareUtils.Instance.TotalPhysicalRamInMB().ToString());
+                AddParam(debugDict, Parameter.MinsSinceRestart, OSUtils.GetUpTimeInMinutes().ToString());
+
+                // The JSON is already escaped, so escaping is turned off here. canOverride false keeps
+                // any debug value the caller put in first.
+                AddParam(dict, Parameter.DebugNodeHeader, JSONParser.DictionaryToJson(debugDict), true, false);
             }
-            AddParam(debugDict, Parameter.MinsSinceRestart, OSUtils.GetUpTimeInMinutes().ToString());
-
-            // The JSON is already escaped, so escaping is turned off here. canOverride false keeps
-            // any debug value the caller put in first.
-            AddParam(dict, Parameter.DebugNodeHeader, JSONParser.DictionaryToJson(debugDict), true, false);
         }
 
         /// <summary>
@@ -253,8 +262,10 @@ namespace ZenveNo.Professional.Analytics
         {
             // The key is built as Base64(installId + sessionId + host). For example "ab" + "cd" +
             // "x.com" is encoded as the Base64 of "abcdx.com". It throws if Id was never set,
-            // because AddParam skips blank values.
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(baseParams[Parameter.Id] + baseParams[Parameter.SessionId] + new Uri(analyticsUrl).Host)); // installationId + sessionId + domain
+            // because AddParam skips blank values. A URL that is not set or not absolute has no host.
+            Uri uri;
+            string host = Uri.TryCreate(analyticsUrl, UriKind.Absolute, out uri) ? uri.Host : "";
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(baseParams[Parameter.Id] + baseParams[Parameter.SessionId] + host)); // installationId + sessionId + domain
         }
 
         /// <summary>
@@ -266,9 +277,13 @@ namespace ZenveNo.Professional.Analytics
             while (true)
             {
                 bool retry = false;
-                foreach (var client in clients)
+                // Report adds clients under the same lock.
+                lock (baseParams)
                 {
-                    retry |= client.GetPendingTimeInMs() < 15000;
+                    foreach (var client in clients)
+                    {
+                        retry |= client.GetPendingTimeInMs() < 15000;
+                    }
                 }
                 if (!retry)
                 {
