@@ -46,7 +46,7 @@ namespace ZenveNo
             ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
-            // richTextBoxEx1
+            // successTextBox
             // 
             this.successTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top)));
             this.successTextBox.AutoSize = true;
@@ -55,7 +55,7 @@ namespace ZenveNo
             this.successTextBox.Font = new System.Drawing.Font("Trebuchet MS", 12F);
             this.successTextBox.ForeColor = System.Drawing.SystemColors.Window;
             this.successTextBox.Location = new System.Drawing.Point(170, 208);
-            this.successTextBox.Name = "richTextBoxEx1";
+            this.successTextBox.Name = "successTextBox";
             this.successTextBox.ReadOnly = true;
             this.successTextBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             this.successTextBox.Size = new System.Drawing.Size(297, 84);
@@ -64,7 +64,7 @@ namespace ZenveNo
     "Windows Start Menu";
             this.successTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // richTextBoxEx1
+            // titleTextBox
             // 
             this.titleTextBox.AutoSize = true;
             this.titleTextBox.BackColor = System.Drawing.SystemColors.Control;
@@ -72,7 +72,7 @@ namespace ZenveNo
             this.titleTextBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.5F);
             this.titleTextBox.ForeColor = System.Drawing.SystemColors.Window;
             this.titleTextBox.Location = new System.Drawing.Point(35, 12);
-            this.titleTextBox.Name = "richTextBoxEx1";
+            this.titleTextBox.Name = "titleTextBox";
             this.titleTextBox.ReadOnly = true;
             this.titleTextBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             this.titleTextBox.Size = new System.Drawing.Size(198, 16);
@@ -80,7 +80,7 @@ namespace ZenveNo
             this.titleTextBox.Text = "Lumora Browser";
             this.titleTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // richTextBoxEx1
+            // headerTextBox
             // 
             this.headerTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top)));
             this.headerTextBox.AutoSize = true;
@@ -89,7 +89,7 @@ namespace ZenveNo
             this.headerTextBox.Font = new System.Drawing.Font("Trebuchet MS", 12F);
             this.headerTextBox.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(206)))), ((int)(((byte)(207)))), ((int)(((byte)(209)))));
             this.headerTextBox.Location = new System.Drawing.Point(108, 110);
-            this.headerTextBox.Name = "richTextBoxEx1";
+            this.headerTextBox.Name = "headerTextBox";
             this.headerTextBox.ReadOnly = true;
             this.headerTextBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             this.headerTextBox.Size = new System.Drawing.Size(308, 73);
@@ -104,42 +104,42 @@ namespace ZenveNo
             this.backgroundPictureBox.Dock = System.Windows.Forms.DockStyle.Fill;
             this.backgroundPictureBox.Image = global::DotWrapper.Properties.Resources.BG;
             this.backgroundPictureBox.Location = new System.Drawing.Point(0, 0);
-            this.backgroundPictureBox.Name = "APuIPp1GJ";
+            this.backgroundPictureBox.Name = "backgroundPictureBox";
             this.backgroundPictureBox.Size = new System.Drawing.Size(600, 420);
             this.backgroundPictureBox.TabIndex = 11;
             this.backgroundPictureBox.TabStop = false;
             this.backgroundPictureBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // pageIndicator1
+            // pageIndicator
             // 
             this.pageIndicator.BackColor = System.Drawing.Color.Transparent;
             this.pageIndicator.Location = new System.Drawing.Point(239, 0);
-            this.pageIndicator.Name = "w7T3gIVPT";
+            this.pageIndicator.Name = "pageIndicator";
             this.pageIndicator.Size = new System.Drawing.Size(122, 32);
             this.pageIndicator.TabIndex = 201;
             // 
-            // pictureBoxEx5
+            // successIconPictureBox
             // 
             this.successIconPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top)));
             this.successIconPictureBox.BackColor = System.Drawing.Color.Transparent;
             this.successIconPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.successIconPictureBox.Image = global::DotWrapper.Properties.Resources.Success_Icon;
             this.successIconPictureBox.Location = new System.Drawing.Point(108, 207);
-            this.successIconPictureBox.Name = "X0gLbxIuB";
+            this.successIconPictureBox.Name = "successIconPictureBox";
             this.successIconPictureBox.Size = new System.Drawing.Size(46, 46);
             this.successIconPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             this.successIconPictureBox.TabIndex = 111;
             this.successIconPictureBox.TabStop = false;
             this.successIconPictureBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // pictureBoxEx3
+            // smallLogoPictureBox
             // 
             this.smallLogoPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top)));
             this.smallLogoPictureBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(25)))), ((int)(((byte)(27)))), ((int)(((byte)(49)))));
             this.smallLogoPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.smallLogoPictureBox.Image = global::DotWrapper.Properties.Resources.Logo;
             this.smallLogoPictureBox.Location = new System.Drawing.Point(10, 10);
-            this.smallLogoPictureBox.Name = "LUsEv6rZA";
+            this.smallLogoPictureBox.Name = "smallLogoPictureBox";
             this.smallLogoPictureBox.Size = new System.Drawing.Size(16, 16);
             this.smallLogoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             this.smallLogoPictureBox.TabIndex = 108;
@@ -153,9 +153,9 @@ namespace ZenveNo
             this.closePictureBox.BackColor = System.Drawing.Color.Transparent;
             this.closePictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.closePictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.closePictureBox.Image = ((System.Drawing.Image)(resources.GetObject("wevwLWfDQToGS1V69On.Image")));
+            this.closePictureBox.Image = ((System.Drawing.Image)(resources.GetObject("closePictureBox.Image")));
             this.closePictureBox.Location = new System.Drawing.Point(574, 10);
-            this.closePictureBox.Name = "wevwLWfDQToGS1V69On";
+            this.closePictureBox.Name = "closePictureBox";
             this.closePictureBox.Size = new System.Drawing.Size(16, 16);
             this.closePictureBox.TabIndex = 106;
             this.closePictureBox.TabStop = false;
@@ -168,7 +168,7 @@ namespace ZenveNo
             this.logoPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.logoPictureBox.Image = global::DotWrapper.Properties.Resources.Logo;
             this.logoPictureBox.Location = new System.Drawing.Point(420, 93);
-            this.logoPictureBox.Name = "S0ANjl0Dq";
+            this.logoPictureBox.Name = "logoPictureBox";
             this.logoPictureBox.Size = new System.Drawing.Size(90, 90);
             this.logoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             this.logoPictureBox.TabIndex = 105;
@@ -176,7 +176,7 @@ namespace ZenveNo
             this.logoPictureBox.Rounded = true;
             this.logoPictureBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // buttonEx3
+            // finishButton
             // 
             this.finishButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top)));
             this.finishButton.ColorLeft = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(182)))), ((int)(((byte)(255)))));
@@ -187,14 +187,14 @@ namespace ZenveNo
             this.finishButton.ForeColor = System.Drawing.SystemColors.ButtonFace;
             this.finishButton.Location = new System.Drawing.Point(248, 302);
             this.finishButton.Margin = new System.Windows.Forms.Padding(0);
-            this.finishButton.Name = "MTmKcYK5x";
+            this.finishButton.Name = "finishButton";
             this.finishButton.Size = new System.Drawing.Size(104, 36);
             this.finishButton.TabIndex = 104;
             this.finishButton.Text = "Finish";
             this.finishButton.UseVisualStyleBackColor = false;
             this.finishButton.Click += new System.EventHandler(this.FinishButtonClick);
             // 
-            // checkBoxEx1
+            // launchCheckBox
             // 
             this.launchCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.launchCheckBox.AutoSize = true;
@@ -207,7 +207,7 @@ namespace ZenveNo
             this.launchCheckBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
             this.launchCheckBox.ForeColor = System.Drawing.Color.White;
             this.launchCheckBox.Location = new System.Drawing.Point(204, 350);
-            this.launchCheckBox.Name = "oHvW7EPsO";
+            this.launchCheckBox.Name = "launchCheckBox";
             this.launchCheckBox.Size = new System.Drawing.Size(200, 21);
             this.launchCheckBox.TabIndex = 10;
             this.launchCheckBox.Text = "Please launch Lumora now.";

@@ -28,10 +28,10 @@ namespace ZenveNo
             // instead of behind it.
             backgroundPictureBox.Controls.Add(closePictureBox);
 
-            var colorAt = ConfigParser.GetConfig().GetColorValue(CnfParameters.SHADOW_INACTIVECOLOR);
-            var colorTo = ConfigParser.GetConfig().GetColorValue(CnfParameters.SHADOW_ACTIVECOLOR);
-            // Four steps with this page as step three, going by the call's arguments.
-            pageIndicator.SetCount(4, 3, colorAt, colorTo);
+            var inactiveColor = ConfigParser.GetConfig().GetColorValue(CnfParameters.SHADOW_INACTIVECOLOR);
+            var activeColor = ConfigParser.GetConfig().GetColorValue(CnfParameters.SHADOW_ACTIVECOLOR);
+            // Four steps, with this page (index 3, the last) as the current one.
+            pageIndicator.SetCount(4, 3, inactiveColor, activeColor);
 
             // Handle exe
             if (ConfigParser.GetConfig().GetStringValue(CnfParameters.FINISHPAGE_EXE, "") == "")
@@ -46,23 +46,23 @@ namespace ZenveNo
 
         private void RunExe()
         {
-            string ProgramFilesDir = KnownFolders.GetPath(KnownFolder.ProgramFiles).ToString();
+            string programFilesDir = KnownFolders.GetPath(KnownFolder.ProgramFiles);
 
-            string CommonDir = Environment.ExpandEnvironmentVariables(Consts.ENV_COMMON_DESKTOP);
+            string commonDesktopDir = Environment.ExpandEnvironmentVariables(Consts.ENV_COMMON_DESKTOP);
 
-            string Path = System.IO.Path.Combine(ProgramFilesDir, ConfigParser.GetConfig().GetStringValue(CnfParameters.FINISHPAGE_EXE, ""));
+            string exePath = System.IO.Path.Combine(programFilesDir, ConfigParser.GetConfig().GetStringValue(CnfParameters.FINISHPAGE_EXE, ""));
             // The configured name is tried under Program Files first, then under the common
             // desktop; if neither file exists, nothing is launched.
-            if (!System.IO.File.Exists(Path))
+            if (!System.IO.File.Exists(exePath))
             {
-                Path = System.IO.Path.Combine(CommonDir, ConfigParser.GetConfig().GetStringValue(CnfParameters.FINISHPAGE_EXE, ""));
-                if (!System.IO.File.Exists(Path))
+                exePath = System.IO.Path.Combine(commonDesktopDir, ConfigParser.GetConfig().GetStringValue(CnfParameters.FINISHPAGE_EXE, ""));
+                if (!System.IO.File.Exists(exePath))
                     return;
             }
 
             try
             {
-                System.Diagnostics.Process.Start(Path);
+                System.Diagnostics.Process.Start(exePath);
             }
             catch
             {

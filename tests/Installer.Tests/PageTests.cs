@@ -40,7 +40,7 @@ namespace Installer.Tests
             CmdReader.CmdParams[CnfParameters.FINISHPAGE_EXE] = exe;
             Pages.LoadFormName("uYeq3dCF2aLa1Miy");
             Assert.IsType<FrmFinishPage>(Fx.Page);
-            Assert.Equal(shown, Fx.Find<CheckBox>(Fx.Page, "oHvW7EPsO").Visible);
+            Assert.Equal(shown, Fx.Find<CheckBox>(Fx.Page, "launchCheckBox").Visible);
         }
 
         [Theory]
