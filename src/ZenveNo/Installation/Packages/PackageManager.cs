@@ -28,7 +28,7 @@ namespace ZenveNo.Installation.Packages
         /// <summary>
         /// general progress in percents
         /// </summary>
-        private double ProgressPersents = 0;
+        private double ProgressPercents = 0;
 
         /// <summary>
         /// averaged download bandwidth
@@ -72,10 +72,9 @@ namespace ZenveNo.Installation.Packages
         private long TotalSizeToDownload = 0;
 
         /// <summary>
-        /// Despite its name, this stores the last total in bits (bytes times 8), as written by
-        /// CalculateBandwidth, not in bytes.
+        /// The last total in bits (bytes times 8), as written by CalculateBandwidth.
         /// </summary>
-        private long LastTotalDownloadSize;
+        private long LastTotalDownloadBits;
         /// <summary>
         /// Serializes OnPackageStateChanged, which packages may raise from several threads at once,
         /// so the shared counters and totals are updated together.
@@ -156,15 +155,15 @@ namespace ZenveNo.Installation.Packages
             CompleteCounter = ProgressCounter = 0;
             LastProgressUpdateTime = DateTime.Now;
             _prodClasses = new List<string>();
-            string ui = ConfigParser.GetConfig().GetConfigValue(
+            string title = ConfigParser.GetConfig().GetConfigValue(
                 ConfigConsts.PRODUCT_TITLE,
                 "");
-            string uj = ConfigParser.GetConfig().GetConfigValue(
+            string version = ConfigParser.GetConfig().GetConfigValue(
                 ConfigConsts.PRODUCT_VERSION,
                 "");
             UninstallEntry = ConfigParser.GetConfig().GetConfigValue(
                 ConfigConsts.UNINSTALL_DISPLAY_NAME,
-                ui + (String.IsNullOrWhiteSpace(uj) ? String.Empty : " " + uj));
+                title + (String.IsNullOrWhiteSpace(version) ? String.Empty : " " + version));
 
 
             InstallationDir = ZenveNo.Infrastructure.RegistryUtils.GetPreviousInstallationPath(UninstallEntry);
@@ -177,7 +176,7 @@ namespace ZenveNo.Installation.Packages
                 InstallationDir = ConfigParser.GetConfig().GetConfigValue(
                     ConfigConsts.DEFAULT_INSTALLATION_DIR,
                     Path.Combine(KnownFolders.GetPath(KnownFolder.ProgramFiles),
-                                 ui));
+                                 title));
             }
 
             // Lets known-path expansion resolve the name "InstallationDir" to this manager's
@@ -290,7 +289,7 @@ namespace ZenveNo.Installation.Packages
             if(!Parsed)
                 LoadPackages();
 
-            var val = 0;
+            var activatedCount = 0;
             var settings = ConfigParser.GetConfig().GetProductsSettings();
             foreach (var pair in _packageDictionary)
             {
@@ -324,7 +323,7 @@ namespace ZenveNo.Installation.Packages
                             CompleteCounter--;
                             pair.Value.CompletionCounted = pair.Value.ProgressCounted = false;
                         }
-                        val += (pair.Value.Activate() ? 1 : 0);
+                        activatedCount += (pair.Value.Activate() ? 1 : 0);
                     }
                 }
             }
@@ -333,7 +332,7 @@ namespace ZenveNo.Installation.Packages
             // fixed.
             Activated = true;
 
-            return val;
+            return activatedCount;
         }
 
         private void OnProductLayoutShown(string packageName, int layoutIndex)
@@ -392,9 +391,8 @@ namespace ZenveNo.Installation.Packages
             int curOptional = 0;
             ConfirmedOptionalCounter = 0;
             DeclinedOptionalCounter = 0;
-            foreach (ProductSettings curSettings in settings)
+            foreach (ProductSettings currSettings in settings)
             {
-                ProductSettings currSettings = curSettings;
                 // A repeated product name is ignored, so the first setting with that name wins.
                 if (!_packageDictionary.Any(w => w.Key == currSettings.Name))
                 {
@@ -695,7 +693,7 @@ namespace ZenveNo.Installation.Packages
                 // add up to its downloaded size. Percent is that sum divided by the total size,
                 // for example 50 of 200 gives 25.
                 TotalDownloadedSize += pack.Size.GetDownloadedSize();
-                ProgressPersents = Math.Round(100d * TotalDownloadedSize / TotalSizeToDownload);
+                ProgressPercents = Math.Round(100d * TotalDownloadedSize / TotalSizeToDownload);
             }
             
             //calculate acquired count of processed packages
@@ -717,13 +715,13 @@ namespace ZenveNo.Installation.Packages
             /*
              * check completion of all packages
              */
-            if (ProgressPersents > 100 || _packageDictionary.Count() == CompleteCounter)
+            if (ProgressPercents > 100 || _packageDictionary.Count() == CompleteCounter)
             {
-                ProgressPersents = 100;
+                ProgressPercents = 100;
             }
             // limit progress bar update frequency 
             if ((DateTime.Now - LastProgressUpdateTime).TotalMilliseconds < 100 &&
-                ProgressPersents != 100)
+                ProgressPercents != 100)
             {
                 return;
             }
@@ -750,7 +748,7 @@ namespace ZenveNo.Installation.Packages
                 error = failed.GetError();
             }
 
-            progressArgs = new ProgressEventArgs(error, Convert.ToInt32(ProgressPersents), TotalDownloadedSize,
+            progressArgs = new ProgressEventArgs(error, Convert.ToInt32(ProgressPercents), TotalDownloadedSize,
                                                  TotalSizeToDownload, ProgressByTime,
                                                  _packageDictionary.Count() == CompleteCounter);
 
@@ -772,11 +770,11 @@ namespace ZenveNo.Installation.Packages
             {
                 long totalBits = totalDownloadedSize*8;
 
-                if (LastTotalDownloadSize > 0)
+                if (LastTotalDownloadBits > 0)
                 {
-                    bandwidth = (totalBits - LastTotalDownloadSize)/timeTakenMSec;
+                    bandwidth = (totalBits - LastTotalDownloadBits)/timeTakenMSec;
                 }
-                LastTotalDownloadSize = totalBits;
+                LastTotalDownloadBits = totalBits;
             }
 
             return bandwidth;
