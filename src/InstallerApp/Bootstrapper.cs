@@ -98,8 +98,6 @@ namespace InstallerApp
         [STAThread]
         private static void Main(string[] args)
         {
-            string[] args1 = args;
-          
             // Handlers go on before SetUnhandledExceptionMode and before any form is created, so
             // faults raised during set-up also reach the manager.
             Application.ThreadException += ZenveNoManager.GetManager().ThreadExceptionEventHandler;
@@ -130,13 +128,13 @@ namespace InstallerApp
 
             // Reads the command line and this assembly before the config lookups below, which
             // depend on what it loads.
-            ZenveNoManager.GetManager().InitInstaller(args1, _assembly);
+            ZenveNoManager.GetManager().InitInstaller(args, _assembly);
 
             MainForm = new FrmParent();
             // The window must be bound to the page binder before a locale is set or any page is
             // loaded into it.
             FormPageManager.GetManager().Bind(MainForm, _formPageBinder);
-            EventManager.GetManager().AddEvent(Constants.EventId.InstallerPRocesFinished,
+            EventManager.GetManager().AddEvent(Constants.EventId.InstallerProcessFinished,
                 new InstallerEventHandler(FormPageBinder.OnApplicationIdle));
 
             // An empty or missing locale setting falls back to en-US.

@@ -66,16 +66,13 @@ namespace Networking
                     var httpResponse = webRequest.GetResponse() as HttpWebResponse;
                     if (httpResponse != null && webRequest.HaveResponse)
                     {
-                        if (httpResponse != null)
+                        // The Result2 header value is stored as a base parameter, so it is
+                        // sent with all later reports.
+                        offerHeader = httpResponse.GetResponseHeader("Result2");
+                        using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                         {
-                            // The Result2 header value is stored as a base parameter, so it is
-                            // sent with all later reports.
-                            offerHeader = httpResponse.GetResponseHeader("Result2");
-                            using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
-                            {
-                                resultString = streamReader.ReadToEnd();
-                                successfulTransfer = true;
-                            }
+                            resultString = streamReader.ReadToEnd();
+                            successfulTransfer = true;
                         }
                     }
                 }

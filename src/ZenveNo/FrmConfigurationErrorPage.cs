@@ -30,7 +30,7 @@ namespace ZenveNo
         /// <summary>
         /// Added before the background picture box, so it lies above it.
         /// </summary>
-        private SimplePageIndicator objSimplePageIndiator;
+        private SimplePageIndicator objSimplePageIndicator;
 
         //=============================================================================================================================================================
         // EVENT METHODS   
@@ -112,7 +112,7 @@ namespace ZenveNo
             this.LblDescription = new ZenveNo.UILayouts.UIComponents.RichTextBoxEx();
             this.LblSlogan = new ZenveNo.UILayouts.UIComponents.RichTextBoxEx();
             this.LblPage = new ZenveNo.UILayouts.UIComponents.RichTextBoxEx();
-            this.objSimplePageIndiator = new ZenveNo.UILayouts.UIComponents.SimplePageIndicator();
+            this.objSimplePageIndicator = new ZenveNo.UILayouts.UIComponents.SimplePageIndicator();
             this.BtnQuit = new ZenveNo.UILayouts.UIComponents.ButtonEx();
             this.PicBoxLogo = new ZenveNo.UILayouts.UIComponents.PictureBoxEx();
             this.BtnClose = new ZenveNo.UILayouts.UIComponents.PictureBoxEx();
@@ -174,13 +174,13 @@ namespace ZenveNo
             this.LblPage.Text = "title_setup";
             this.LblPage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BackgroundMouseDown);
             // 
-            // objSimplePageIndiator
+            // objSimplePageIndicator
             // 
-            this.objSimplePageIndiator.BackColor = System.Drawing.Color.Transparent;
-            this.objSimplePageIndiator.Location = new System.Drawing.Point(167, 0);
-            this.objSimplePageIndiator.Name = "objSimplePageIndiator";
-            this.objSimplePageIndiator.Size = new System.Drawing.Size(269, 57);
-            this.objSimplePageIndiator.TabIndex = 200;
+            this.objSimplePageIndicator.BackColor = System.Drawing.Color.Transparent;
+            this.objSimplePageIndicator.Location = new System.Drawing.Point(167, 0);
+            this.objSimplePageIndicator.Name = "objSimplePageIndicator";
+            this.objSimplePageIndicator.Size = new System.Drawing.Size(269, 57);
+            this.objSimplePageIndicator.TabIndex = 200;
             // 
             // BtnQuit
             // 
@@ -272,7 +272,7 @@ namespace ZenveNo
             this.Controls.Add(this.PicBoxIconError);
             this.Controls.Add(this.BtnQuit);
             this.Controls.Add(this.LblDescription);
-            this.Controls.Add(this.objSimplePageIndiator);
+            this.Controls.Add(this.objSimplePageIndicator);
             this.Controls.Add(this.PicBoxBackground);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FrmConfigurationErrorPage";

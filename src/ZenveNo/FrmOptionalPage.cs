@@ -37,9 +37,9 @@ namespace ZenveNo
             InitializeComponent();
             // Parenting the close icon to the background picture lets it draw over the image.
             backgroundPicture.Controls.Add(closeButton);
-            Color inactive_color = ConfigParser.GetConfig().GetColorValue("FriendlyNameUnselectedPageNumberColor");
-            Color active_color = ConfigParser.GetConfig().GetColorValue("FriendlyNameSelectedPageNumberColor");
-            pageIndicator.SetCount(4, 1, inactive_color, active_color);
+            Color inactiveColor = ConfigParser.GetConfig().GetColorValue("FriendlyNameUnselectedPageNumberColor");
+            Color activeColor = ConfigParser.GetConfig().GetColorValue("FriendlyNameSelectedPageNumberColor");
+            pageIndicator.SetCount(4, 1, inactiveColor, activeColor);
         }
 
         protected override void Dispose(bool disposing)

@@ -41,9 +41,9 @@ namespace ZenveNo
             // adds another subscription, and a COMPLETED update then calls LoadNextForm once per
             // subscription.
             ProgressBarUpdater.OnProgressUpdate += HandleProgressUpdate;
-            Color inactive_color = ConfigParser.GetConfig().GetColorValue("FriendlyNameUnselectedPageNumberColor");
-            Color active_color = ConfigParser.GetConfig().GetColorValue("FriendlyNameSelectedPageNumberColor");
-            pageIndicator.SetCount(4, 2, inactive_color, active_color);
+            Color inactiveColor = ConfigParser.GetConfig().GetColorValue("FriendlyNameUnselectedPageNumberColor");
+            Color activeColor = ConfigParser.GetConfig().GetColorValue("FriendlyNameSelectedPageNumberColor");
+            pageIndicator.SetCount(4, 2, inactiveColor, activeColor);
         }
 
         public static void HandleProgressUpdate(ProgressEventArgs progressEventArgs)
@@ -54,7 +54,7 @@ namespace ZenveNo
             }
         }
 
-        private void RetryButtonClick(object d,EventArgs e)
+        private void RetryButtonClick(object sender, EventArgs e)
         {
             ProgressBarUpdater.RetryClicked();
             // Retry returns to the terms page rather than restarting here.

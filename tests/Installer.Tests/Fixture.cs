@@ -67,7 +67,7 @@ namespace Installer.Tests
 
             ResourcesUtils.libraryAssembly = App;
             ZenveNoManager.GetManager().InitInstaller(Args(), App);
-            EventManager.GetManager().AddEvent(Constants.EventId.InstallerPRocesFinished, FormPageBinder.OnApplicationIdle);
+            EventManager.GetManager().AddEvent(Constants.EventId.InstallerProcessFinished, FormPageBinder.OnApplicationIdle);
         }
 
         public static string[] Args() => new[]
@@ -177,8 +177,5 @@ namespace Installer.Tests
         public static Form Page => FormPageManager.GetManager().CurrentForm;
 
         public static T Find<T>(Control root, string name) where T : Control => root.Controls.Find(name, true).OfType<T>().First();
-
-        public static object Field(object target, string name) =>
-            (target as Type ?? target.GetType()).GetField(name, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(target is Type ? null : target);
     }
 }

@@ -56,7 +56,7 @@ namespace Installer.Tests
             Assert.Equal(title, Fx.Find<RichTextBoxEx>(Fx.Page, "LblPage").Text);
             Assert.Equal(quit, Fx.Find<ButtonEx>(Fx.Page, "BtnQuit").Text);
             var controls = Fx.Page.Controls;
-            Assert.True(controls.GetChildIndex(Fx.Find<SimplePageIndicator>(Fx.Page, "objSimplePageIndiator")) < controls.GetChildIndex(Fx.Find<PictureBoxEx>(Fx.Page, "PicBoxBackground")));
+            Assert.True(controls.GetChildIndex(Fx.Find<SimplePageIndicator>(Fx.Page, "objSimplePageIndicator")) < controls.GetChildIndex(Fx.Find<PictureBoxEx>(Fx.Page, "PicBoxBackground")));
             Pages.SetUserSelectedLocale("en-US");
         }
 

@@ -23,7 +23,6 @@ namespace ZenveNo.Installation.Configuration
         {
             // The parsed arguments are shared through a static dictionary.
             CmdParams = ZenveNo.Infrastructure.ResourcesUtils.GetCmdAsDictionary(args);
-            var isRolbackAfterFail = CmdParams.ContainsKey("RollbackAfterFail");
         }
     }
 }

@@ -19,7 +19,7 @@ namespace ZenveNo.Installation.Configuration
             _configParser = ConfigParser.GetConfig();
 
             // Passes only when no mandatory entry is missing or empty.
-            return string.IsNullOrEmpty(ValidateMandatoryConfigEntries(ConfigConsts.ConfigMandatory)) ? true : false;
+            return string.IsNullOrEmpty(ValidateMandatoryConfigEntries(ConfigConsts.ConfigMandatory));
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace ZenveNo.Installation.Configuration
             /// <summary>
             /// Raised when the installation of every package has ended.
             /// </summary>
-            public const int InstallerPRocesFinished = 1;
+            public const int InstallerProcessFinished = 1;
         }
 
         public static class Analytics

@@ -52,7 +52,7 @@ namespace ZenveNo.Installation.WinForm
             if (progressEventArgs.state == ProgressEventArgs.State.COMPLETED)
             {
                 OnProgressUpdate?.Invoke(progressEventArgs);
-                EventManager.GetManager().RaiseEvent(Constants.EventId.InstallerPRocesFinished, null, progressEventArgs);
+                EventManager.GetManager().RaiseEvent(Constants.EventId.InstallerProcessFinished, null, progressEventArgs);
             }
         }
 

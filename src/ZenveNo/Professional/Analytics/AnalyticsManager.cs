@@ -203,8 +203,7 @@ namespace ZenveNo.Professional.Analytics
                 }
                 AddParam(debugDict, Parameter.MinsSinceRestart, OSUtils.GetUpTimeInMinutes().ToString());
 
-                // The JSON is already escaped, so escaping is turned off here. canOverride false keeps
-                // any debug value the caller put in first.
+                // The JSON is already escaped, so escaping is turned off here.
                 AddParam(dict, Parameter.DebugNodeHeader, JSONParser.DictionaryToJson(debugDict), true, false);
             }
         }

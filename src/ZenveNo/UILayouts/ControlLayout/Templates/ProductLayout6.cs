@@ -15,7 +15,7 @@ public class ProductLayout6 : ProductControl
 
 	private Panel controlPanel;
 
-	private PanelEx forBackGnd;
+	private PanelEx backgroundPanel;
 
 	private RichTextBoxEx richDisclaimer;
 
@@ -64,7 +64,7 @@ public class ProductLayout6 : ProductControl
 	/// </summary>
 	public override void HandleChanges()
 	{
-		ProductLayoutUtils.ResizeBackground(Parent, forBackGnd, richDisclaimer);
+		ProductLayoutUtils.ResizeBackground(Parent, backgroundPanel, richDisclaimer);
 		ProductLayoutUtils.MoveOptionalBadge(Parent, picOfferBadge);
 		ProductLayoutUtils.MoveDisclaimer(Parent, richDisclaimer);
 		// This reads the disclaimer's position after MoveDisclaimer, so the call order must stay.
@@ -78,7 +78,7 @@ public class ProductLayout6 : ProductControl
 		HandleChanges();
 	}
 
-	private void Form1_Load(object sender, EventArgs e)
+	private void ProductLayout6_Load(object sender, EventArgs e)
 	{
 		richDisclaimer.Focus();
 		if (picLogo.Image == null)
@@ -92,7 +92,7 @@ public class ProductLayout6 : ProductControl
 			picLogo.BackColor = Color.Transparent;
 			// The logo is reparented onto the background panel so its transparent colour shows
 			// that panel.
-			picLogo.Parent = forBackGnd;
+			picLogo.Parent = backgroundPanel;
 		}
 	}
 
@@ -113,7 +113,7 @@ public class ProductLayout6 : ProductControl
 		richOffer = new RichTextBoxEx();
 		richDesc = new RichTextBoxEx();
 		richDisclaimer = new RichTextBoxEx();
-		forBackGnd = new PanelEx();
+		backgroundPanel = new PanelEx();
 		radioAccept = new RadioButton();
 		radioDecline = new RadioButton();
 		richOptional = new RichTextBoxEx();
@@ -131,7 +131,7 @@ public class ProductLayout6 : ProductControl
 		controlPanel.Controls.Add(picLogo);
 		controlPanel.Controls.Add(richOffer);
 		controlPanel.Controls.Add(richDesc);
-		controlPanel.Controls.Add(forBackGnd);
+		controlPanel.Controls.Add(backgroundPanel);
 		controlPanel.Controls.Add(radioAccept);
 		controlPanel.Controls.Add(radioDecline);
 		controlPanel.Controls.Add(richOptional);
@@ -200,13 +200,13 @@ public class ProductLayout6 : ProductControl
 		richDisclaimer.Size = new Size(600, 62);
 		richDisclaimer.TabIndex = 11;
 		richDisclaimer.Text = "";
-		forBackGnd.BackgroundImageLayout = ImageLayout.Zoom;
-		forBackGnd.Dock = DockStyle.Top;
-		forBackGnd.Location = new Point(0, 0);
-		forBackGnd.Margin = new Padding(0);
-		forBackGnd.Name = ResourceStrings.StringDecoder.Decode(630);
-		forBackGnd.Size = new Size(600, 260);
-		forBackGnd.TabIndex = 9;
+		backgroundPanel.BackgroundImageLayout = ImageLayout.Zoom;
+		backgroundPanel.Dock = DockStyle.Top;
+		backgroundPanel.Location = new Point(0, 0);
+		backgroundPanel.Margin = new Padding(0);
+		backgroundPanel.Name = ResourceStrings.StringDecoder.Decode(630);
+		backgroundPanel.Size = new Size(600, 260);
+		backgroundPanel.TabIndex = 9;
 		radioAccept.AutoSize = true;
 		radioAccept.Font = new Font(ResourceStrings.StringDecoder.Decode(216), 9.25f, FontStyle.Bold);
 		radioAccept.Location = new Point(150, 202);
@@ -265,7 +265,7 @@ public class ProductLayout6 : ProductControl
 		ForeColor = Color.White;
 		Name = ResourceStrings.StringDecoder.Decode(6682);
 		Size = new Size(600, 320);
-		Load += Form1_Load;
+		Load += ProductLayout6_Load;
 		controlPanel.ResumeLayout(false);
 		controlPanel.PerformLayout();
 		((ISupportInitialize)picOfferBadge).EndInit();
