@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace ConfigOverrides
 {
     /// <summary>
-    /// Configuration consts responciple for variable substitutions.
+    /// Configuration consts responsible for variable substitutions.
     /// Consts are used to substitute a custom value for all of the configured variables.
     /// Variables store: {R.0} as NAME, RND-RND-RND as VALUE
     /// </summary>
@@ -21,9 +21,9 @@ namespace ConfigOverrides
         private readonly string _currentDateTime;
 
         /// <summary>
-        /// Ticks of current UTC: {Const.1} as NAME, 1342429257801 as VALUE
+        /// Milliseconds since the Unix epoch (UTC): {Const.1} as NAME, 1342429257801 as VALUE
         /// </summary>
-        private readonly string _utcTicks;
+        private readonly string _unixTimeMs;
 
         /// <summary>
         /// OS version: {Const.2} as NAME, windows-xp-32bit as VALUE
@@ -69,12 +69,12 @@ namespace ConfigOverrides
                 return _variables[resKey];
             }
 
-            var constKey = GetConstValue(resKey);
+            var constValue = GetConstValue(resKey);
 
             // A constant whose value is empty falls through to the config lookup.
-            if (!string.IsNullOrEmpty(constKey))
+            if (!string.IsNullOrEmpty(constValue))
             {
-                return constKey;
+                return constValue;
             }
 
             return ZenveNo.Installation.Configuration.ConfigParser.GetConfig().GetStringValue(
@@ -94,7 +94,7 @@ namespace ConfigOverrides
                 case "CONST.0":
                     return _currentDateTime;
                 case "CONST.1":
-                    return _utcTicks;
+                    return _unixTimeMs;
                 case "CONST.2":
                     return _osVersion;
                 case "CONST.3":
@@ -104,14 +104,14 @@ namespace ConfigOverrides
             }
         }
 
-        private string StripPrefix(string resx)
+        private string StripPrefix(string resKey)
         {
-            if (!resx.StartsWith(ZenveNo.Installation.Configuration.ConfigConsts.VARIABLE_PREFIX))
+            if (!resKey.StartsWith(ZenveNo.Installation.Configuration.ConfigConsts.VARIABLE_PREFIX))
             {
-                return resx;
+                return resKey;
             }
             return
-                resx.Substring((ZenveNo.Installation.Configuration.ConfigConsts.VARIABLE_PREFIX).Length);
+                resKey.Substring((ZenveNo.Installation.Configuration.ConfigConsts.VARIABLE_PREFIX).Length);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace ConfigOverrides
             _currentDateTime = DateTime.Now.ToString("d.MM.yyyy H:mm:ss",
                                                            System.Globalization.CultureInfo.InvariantCulture);
             // Milliseconds since the Unix epoch.
-            _utcTicks = ZenveNo.Infrastructure.DateTimeUtils.UnixTimeMSNow.ToString();
+            _unixTimeMs = ZenveNo.Infrastructure.DateTimeUtils.UnixTimeMSNow.ToString();
             _osVersion = ZenveNo.Infrastructure.HardwareUtils.Instance.ShortOsVer();
             _hardwareManufacturer = ZenveNo.Infrastructure.OSUtils.GetManufacturer();
         }

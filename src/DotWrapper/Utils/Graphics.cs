@@ -15,7 +15,7 @@ namespace DotWrapper.Utils
         public static GraphicsPath GetRoundPath(RectangleF Rect, int radius)
         {
             float r2 = radius / 2f;
-            float unit = (float)2.75;
+            float unit = 2.75f;
 
             GraphicsPath GraPath = new GraphicsPath();
             GraPath.AddArc(Rect.X + unit, Rect.Y + unit, radius, radius, 180, 90);
