@@ -13,7 +13,7 @@ using ZenveNo.Professional.Analytics;
 
 namespace Installer.Tests
 {
-    /// <summary>Analytics (job 10), error handlers and finalize (jobs 14, 9).</summary>
+    /// <summary>Analytics, error handlers and finalize.</summary>
     public class AnalyticsTests
     {
         private static Dictionary<string, string> Sent(string marker)

@@ -13,7 +13,7 @@ using State = ZenveNo.Installation.Packages.InstallationPackage.State;
 
 namespace Installer.Tests
 {
-    /// <summary>Offers, progress and the package rules (jobs 4, 5, 13).</summary>
+    /// <summary>Offers, progress and the package rules.</summary>
     public class InstallTests
     {
         private static List<ProductSettings> Products(params string[] names) =>

@@ -6,7 +6,7 @@ using ZenveNo.Installation.Configuration;
 
 namespace Installer.Tests
 {
-    /// <summary>Settings (job 12): the file, the command line, variables, colours, products, validation.</summary>
+    /// <summary>Settings: the file, the command line, variables, colours, products, validation.</summary>
     public class SettingsTests
     {
         private static ConfigParser Config => ConfigParser.GetConfig();

@@ -12,7 +12,7 @@ using ZenveNo.Installation.WinForm;
 
 namespace Installer.Tests
 {
-    /// <summary>Start and background config load (jobs 1, 2, 10), as a user starts the program.</summary>
+    /// <summary>Start and background config load, as a user starts the program.</summary>
     public class StartTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using ZenveNo.UILayouts.UIComponents;
 
 namespace Installer.Tests
 {
-    /// <summary>The drawn components of the pages (issue 5).</summary>
+    /// <summary>The drawn components of the pages.</summary>
     public class UiComponentTests
     {
         private static Bitmap Render(Control control)
