@@ -12,7 +12,7 @@ namespace AnalyticsReporting
         /// folder, 3 the XML cache folder and 4 the installer URL. Any other number, or an empty
         /// setting, sends nothing and returns false.
         /// </summary>
-        public static bool ReportStep(int wizardType)
+        public static bool ReportStep(int step)
         {
             bool result = false;
 
@@ -21,7 +21,7 @@ namespace AnalyticsReporting
             string productUri = string.Empty;
             string eventAnalyticsAction = string.Empty;
 
-            switch (wizardType)
+            switch (step)
             {
                 case 1:
                     productUri = ConfigParser.GetConfig().GetStringValue(Constants.Settings.DownloadURL, "");
