@@ -33,7 +33,7 @@ namespace ZenveNo.Installation.Packages
         /// <summary>
         /// averaged download bandwidth
         /// </summary>
-        private double ProgressByTime = 0;
+        private double AverageBandwidth = 0;
 
         /// <summary>
         /// package installation success counter
@@ -730,7 +730,7 @@ namespace ZenveNo.Installation.Packages
             // which discards the history: for example, after sample 50 the next value replaces the
             // average completely.
             _bandwidthSamples = _bandwidthSamples < 50 ? _bandwidthSamples + 1 : 1;
-            ProgressByTime = (ProgressByTime*(_bandwidthSamples - 1))/_bandwidthSamples +
+            AverageBandwidth = (AverageBandwidth*(_bandwidthSamples - 1))/_bandwidthSamples +
                              CalculateBandwidth(TotalDownloadedSize)/_bandwidthSamples;
 
             LastProgressUpdateTime = DateTime.Now;
@@ -749,7 +749,7 @@ namespace ZenveNo.Installation.Packages
             }
 
             progressArgs = new ProgressEventArgs(error, Convert.ToInt32(ProgressPercents), TotalDownloadedSize,
-                                                 TotalSizeToDownload, ProgressByTime,
+                                                 TotalSizeToDownload, AverageBandwidth,
                                                  _packageDictionary.Count() == CompleteCounter);
 
             //notify a progress bar listener (ProgressBarUpdater);
